@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using TurboConf.Core;
 using TurboConf.Core.TurboAPI;
+using Native = TurboConf.Core.Native;
 using TurboConf.Service;
 using TurboConf.Shared;
 

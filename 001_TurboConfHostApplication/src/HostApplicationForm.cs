@@ -382,8 +382,8 @@ namespace TurboConf.HostApplication
                     break;
             }
             
-            // The trace listener may raise MessageReceived for this line, which can add a second
-            // output entry next to the one below.
+            // The line goes to the system trace only: TurboApi's trace listener does not see it, so
+            // the output gets it once, below.
             System.Diagnostics.Trace.WriteLine(str, traceType);    
             AddOutputMessage(str, status);
         }
@@ -440,6 +440,9 @@ namespace TurboConf.HostApplication
             this.components = new System.ComponentModel.Container();
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Text = "Form1";
+            var buttonOutput = new Button { Text = "Служебные сообщения", AutoSize = true, Location = new System.Drawing.Point(12, 12) };
+            buttonOutput.Click += (sender, e) => new OutputForm(Handle, InputLanguage.CurrentInputLanguage.Handle).Show();
+            this.Controls.Add(buttonOutput);
             
             this.FormClosing += ApplicationForm_FormClosing;
             this.FormClosed += ApplicationForm_FormClosed;

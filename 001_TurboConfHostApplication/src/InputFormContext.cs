@@ -24,7 +24,7 @@ namespace TurboConf.HostApplication
             // Order matters: the foreground window must be read before the form exists, or the
             // handle and layout would belong to this form.
             var handle = User32.GetForegroundWindow();
-            var clipboard = TXTHelper.GetClipboard();
+            var clipboard = Helpers.GetClipboard();
             var keyboardLayout = TurboApi.GetKeyboardLayout(handle);
             _form = new InputForm(handle, keyboardLayout, clipboard);
             // Every new instance starts pinned; scripts cannot change this through the exposed

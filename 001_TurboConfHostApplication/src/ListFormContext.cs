@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using TurboConf.Core;
 using TurboConf.Core.TurboAPI;
+using Native = TurboConf.Core.Native;
 using TurboConf.Service;
 using TurboConf.Shared;
 

@@ -36,12 +36,11 @@ namespace TurboConf.HostApplication
 
                 try
                 {
-                    var options = new Options();
                     {
-                        if (Parser.Default.ParseArguments(args1, options))
+                        Parser.Default.ParseArguments<Options>(args1).WithParsed(options =>
                         {
                             TurboConfSingleton.Instance.IsTurboStore = options.TurboStore == 1;
-                        }
+                        }).WithNotParsed(errors => throw new ArgumentException("Неверные аргументы командной строки: " + string.Join(" ", args1)));
                     }
 
                 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using TurboConf.Core;
 using TurboConf.Core.TurboAPI;
+using Native = TurboConf.Core.Native;
 using TurboConf.Service;
 
 namespace TurboConf.HostApplication

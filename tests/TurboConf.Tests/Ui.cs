@@ -1,0 +1,66 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using TurboConf.HostApplication;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TurboConf.Tests
+{
+    /// <summary>Drives the program's windows from the tests.</summary>
+    static class Ui
+    {
+        /// <summary>Pumps the thread's messages until the condition holds.</summary>
+        public static void WaitFor(Func<bool> condition, int milliseconds = 15000)
+        {
+            var until = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < until, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>Waits for an open form of the type, shown on any thread.</summary>
+        public static T OpenForm<T>() where T : Form
+        {
+            T form = null;
+            WaitFor(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.IsHandleCreated && f.Visible)) != null);
+            return form;
+        }
+
+        /// <summary>Calls a private static method of the program's Program class on a thread of its own.</summary>
+        public static Thread StartProgram(string method, params object[] args)
+        {
+            var info = typeof(HostApplicationForm).Assembly.GetType("TurboConf.HostApplication.Program")
+                .GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static);
+            var thread = new Thread(() => info.Invoke(null, args));
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return thread;
+        }
+
+        /// <summary>Runs Program.Main with the arguments, calls whileShown in its main window, then closes the window.</summary>
+        public static void RunProgram(string[] args, Action<HostApplicationForm> whileShown)
+        {
+            var thread = StartProgram("Main", new object[] { args });
+            var form = OpenForm<HostApplicationForm>();
+            form.Invoke(new MethodInvoker(() =>
+            {
+                try
+                {
+                    whileShown(form);
+                }
+                finally
+                {
+                    form.Close();
+                }
+            }));
+            Assert.True(thread.Join(15000));
+        }
+    }
+}
