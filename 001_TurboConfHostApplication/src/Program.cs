@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using TurboConf.Core;
 using TurboConf.Core.TurboAPI;
 using TurboConf.Service;
 
@@ -27,6 +28,7 @@ namespace TurboConf.HostApplication
         [STAThread]
         static int Main(string[] args1)
         {
+            Options startOptions = null;
             if (args1.Length > 0)
             {
                 // The license-manager flag is checked against the raw arguments in three
@@ -40,6 +42,7 @@ namespace TurboConf.HostApplication
                         Parser.Default.ParseArguments<Options>(args1).WithParsed(options =>
                         {
                             TurboConfSingleton.Instance.IsTurboStore = options.TurboStore == 1;
+                            startOptions = options;
                         }).WithNotParsed(errors => throw new ArgumentException("Неверные аргументы командной строки: " + string.Join(" ", args1)));
                     }
 
@@ -92,7 +95,7 @@ namespace TurboConf.HostApplication
             // be resolved from the x64 or x86 folder.
             AppDomain.CurrentDomain.AssemblyResolve += Resolver;
 
-            return LoadApp(args1);
+            return LoadApp(args1, startOptions);
         }
 
         private static Assembly Resolver(object sender, ResolveEventArgs args)
@@ -118,7 +121,7 @@ namespace TurboConf.HostApplication
         /// resolver above is attached.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static int LoadApp(string[] args1)
+        private static int LoadApp(string[] args1, Options startOptions)
         {
             try
             {
@@ -150,7 +153,11 @@ namespace TurboConf.HostApplication
                 };
 
                 if (TurboConfService.Initialize())
-                    Application.Run(new HostApplicationForm());
+                {
+                    var form = new HostApplicationForm();
+                    form.Shown += (sender, args) => RunStartScript(form, startOptions);
+                    Application.Run(form);
+                }
             }
             catch (Exception ex)
             {
@@ -179,6 +186,30 @@ namespace TurboConf.HostApplication
             }
 
             return 0;
+        }
+
+        /// <summary>
+        /// Runs the script that the options give (-s a file, -b 1 the clipboard's text, -t a text)
+        /// in the configurator window given by -c, and with -r 1 returns to that window afterwards.
+        /// </summary>
+        private static void RunStartScript(MainForm form, Options options)
+        {
+            var fileName = options?.SourceFile;
+            var text = options?.Clipboard == 1 ? Helpers.GetClipboard() : options?.Text;
+            if (string.IsNullOrEmpty(fileName))
+            {
+                if (string.IsNullOrEmpty(text))
+                    return;
+                fileName = Path.Combine(Path.GetTempPath(), "TurboConf.os");
+                SysUtils.SaveFile(fileName, text);
+            }
+
+            var confWindow = new IntPtr(options.ConfWindow);
+            if (confWindow != IntPtr.Zero)
+                TurboApi.SetForegroundWindow(confWindow);
+            form.RunScript(new Script { FileName = Path.GetFullPath(fileName), ScriptName = Path.GetFileNameWithoutExtension(fileName), Text = text, HideActions = true }, "");
+            if (options.ReturnToApp == 1 && confWindow != IntPtr.Zero)
+                TurboApi.SetForegroundWindow(confWindow);
         }
 
         private static void ShowErrorReport(Exception ex)

@@ -94,8 +94,15 @@ namespace ScriptEngine
 
         public LoadedModule LoadModuleImage(ModuleImage image) => new LoadedModule(image);
 
-        public IRuntimeContextInstance NewObject(LoadedModule module, ExternalContextData externalContext = null) =>
-            new ScriptModuleInstance(module, externalContext ?? new ExternalContextData(), _host);
+        /// <summary>Raised for each new object of a module, with what the host handed it.</summary>
+        public static event Action<ScriptModuleInstance> ObjectCreated;
+
+        public IRuntimeContextInstance NewObject(LoadedModule module, ExternalContextData externalContext = null)
+        {
+            var instance = new ScriptModuleInstance(module, externalContext ?? new ExternalContextData(), _host);
+            ObjectCreated?.Invoke(instance);
+            return instance;
+        }
     }
 
     /// <summary>An object of a loaded module: its methods are the module's; a call reports itself.</summary>

@@ -26,10 +26,10 @@ namespace TurboConf.Tests
         }
 
         /// <summary>Waits for an open form of the type, shown on any thread.</summary>
-        public static T OpenForm<T>() where T : Form
+        public static T OpenForm<T>(params Form[] except) where T : Form
         {
             T form = null;
-            WaitFor(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.IsHandleCreated && f.Visible)) != null);
+            WaitFor(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && !except.Contains(f))) != null);
             return form;
         }
 
@@ -47,8 +47,9 @@ namespace TurboConf.Tests
         /// <summary>Runs Program.Main with the arguments, calls whileShown in its main window, then closes the window.</summary>
         public static void RunProgram(string[] args, Action<HostApplicationForm> whileShown)
         {
+            var open = Application.OpenForms.Cast<Form>().ToArray();
             var thread = StartProgram("Main", new object[] { args });
-            var form = OpenForm<HostApplicationForm>();
+            var form = OpenForm<HostApplicationForm>(open);
             form.Invoke(new MethodInvoker(() =>
             {
                 try

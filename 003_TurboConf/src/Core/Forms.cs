@@ -49,6 +49,7 @@ namespace TurboConf.Core
             var label = new Label { Text = text, Dock = DockStyle.Fill, Padding = new Padding(6), AutoEllipsis = true };
             label.Click += (s, e) => OnClick(e);
             Controls.Add(label);
+            Controls.Add(new Label { Text = title, Dock = DockStyle.Top, Font = new Font(Font, FontStyle.Bold), Padding = new Padding(6, 6, 6, 0), AutoSize = true });
             _timer.Interval = Math.Max(timeout, 1);
             _timer.Tick += (s, e) => Close();
             _timer.Start();
