@@ -1,8 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using ScriptEngine.HostedScript;
+using ScriptEngine.Machine;
 using TurboConf.HostApplication;
 using Xunit;
 
@@ -31,6 +34,19 @@ namespace TurboConf.Tests
             T form = null;
             WaitFor(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && !except.Contains(f))) != null);
             return form;
+        }
+
+        /// <summary>A script module's object, as the engine stand-in makes it; its calls reach the host's Echo.</summary>
+        public static IRuntimeContextInstance ScriptModule(IHostApplication host, string text)
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, text);
+            var engine = new HostedScriptEngine();
+            engine.SetGlobalEnvironment(host, null);
+            engine.Initialize();
+            var module = engine.EngineInstance.LoadModuleImage(engine.GetCompilerService().Compile(engine.Loader.FromFile(file)));
+            File.Delete(file);
+            return engine.EngineInstance.NewObject(module);
         }
 
         /// <summary>Calls a private static method of the program's Program class on a thread of its own.</summary>
