@@ -1,12 +1,14 @@
 using ScriptEngine.HostedScript.Library;
 using ScriptEngine.Machine;
 using ScriptEngine.Machine.Contexts;
+using TurboConf.HostApplication;
 
 namespace TurboConf.Core.TurboAPI
 {
     /// <summary>
     /// The program as the script sees it. Every script constructor call returns the same shared instance.
     /// </summary>
+    [ContextClass("ТурбоКонф", "TurboConf")]
     public class Api : AutoContext<Api>
     {
         static readonly object _locker = new object();
@@ -29,6 +31,19 @@ namespace TurboConf.Core.TurboAPI
                 }
                 return _instance;
             }
+        }
+
+        [ScriptConstructor]
+        public static IRuntimeContextInstance Constructor()
+        {
+            return Instance;
+        }
+
+        /// <summary>Shows a popup; the script sets the handler of a click on it through what it gets back.</summary>
+        [ContextMethod("ПоказатьВсплывающееУведомление", "ShowPopupNotification")]
+        public NotificationContext ShowPopupNotification(string title, string text, int timeout = 5000)
+        {
+            return new NotificationContext(TurboApi.ShowPopupNotification(title, text, timeout));
         }
 
         /// <summary>The status form of the running script.</summary>

@@ -256,7 +256,7 @@ namespace TurboConf.HostApplication
             var provider = new CSharpCodeProvider(new Dictionary<string, string>() { { "CompilerVersion", "v4.0" } });
             // Bare file names are resolved by the compiler from the framework directory and the
             // working directory. Assemblies added through AddAssembly are appended after these.
-            var parameters = new CompilerParameters(new string[] { "system.dll", "mscorlib.dll", "System.Core.dll", "System.Windows.Forms.dll", "System.Drawing.dll", "TurboConf.Service.dll", "TurboConf.Core.dll", "System.Data.dll" })
+            var parameters = new CompilerParameters(new string[] { "System.dll", "mscorlib.dll", "System.Core.dll", "System.Windows.Forms.dll", "System.Drawing.dll", "TurboConf.Service.dll", "TurboConf.Core.dll", "System.Data.dll" })
             {
                 GenerateInMemory = true,
                 GenerateExecutable = false
@@ -356,9 +356,9 @@ namespace TurboConf.HostApplication
         {
             try
             {
-                var index = FindMethod(handlerName);
+                var index = _context.FindMethod(handlerName);
                 var args = new IValue[0];
-                CallAsProcedure(index, args);
+                _context.CallAsProcedure(index, args);
             }
             catch (Exception ex)
             {
@@ -401,6 +401,8 @@ namespace TurboConf.HostApplication
         [ContextMethod("ПривязатьСобытие", "BindEvent")]
         public void BindHandler(string controlName, string eventName, string handlerName)
         {
+            var control = CustomForm.Controls.Find(controlName, true).First();
+            AddEventHandler(control.GetType().GetEvent(eventName), control, () => CallHandler(handlerName));
         }
 
         [ContextMethod("ПодключитьБиблиотеку", "AddAssembly")]

@@ -27,12 +27,19 @@ namespace TurboConf.HostApplication
         public DownloadFileContext() : base(){
             _form = new ProgressForm();
         }
+
+        [ScriptConstructor]
+        public static IRuntimeContextInstance Constructor()
+        {
+            return new DownloadFileContext();
+        }
         
         public Action<string> Action => _action;
 
         /// <summary>
         /// Запуск загрузки    
         /// </summary>
+        [ContextMethod("Запустить", "Start")]
         public void Start(string url, string filePath){
             // Both callbacks may still be null if SetAction was never called or got empty handler
             // names.
@@ -43,6 +50,7 @@ namespace TurboConf.HostApplication
         /// <summary>
         /// Установка обработчиков загрузки
         /// </summary>
+        [ContextMethod("УстановитьОбработчик", "SetHandler")]
         public void SetAction(IRuntimeContextInstance context, string handler, IValue parameters, string errorHandler=""){
             
             // A null context leaves any earlier handlers in place, so a failed call does not reset
