@@ -68,12 +68,9 @@ namespace ScriptEngine
         static readonly Regex MethodDeclaration = new Regex(@"^[ \t]*(?:Процедура|Procedure|Функция|Function)[ \t]+(\w+)[ \t]*\(([^)]*)\)",
             RegexOptions.Multiline | RegexOptions.IgnoreCase);
 
-        readonly Dictionary<string, SymbolType> _variables = new Dictionary<string, SymbolType>(StringComparer.OrdinalIgnoreCase);
-
+        /// <summary>A variable the host will hand the module; nothing here reads the module's statements.</summary>
         public void DefineVariable(string name, string alias, SymbolType type)
         {
-            _variables[name] = type;
-            _variables[alias] = type;
         }
 
         /// <summary>Collects the module's procedures and functions with their parameter names.</summary>
@@ -198,7 +195,6 @@ namespace ScriptEngine.HostedScript.Library
         public ArrayImpl(IEnumerable<IValue> values) { _values = values.ToList(); }
         public void Add(IValue value) => _values.Add(value);
         public IValue Get(int index) => _values[index];
-        public int Count() => _values.Count;
         public IEnumerator<IValue> GetEnumerator() => _values.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

@@ -1,7 +1,6 @@
 // Stand-in for the OneScript engine (ScriptEngine.dll), which no registry serves here: the values,
 // contexts and enumerations that TurboConf's code calls, and no more. Not an interpreter.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -85,7 +84,6 @@ namespace ScriptEngine.Machine
     public struct MethodInfo
     {
         public string Name;
-        public string Alias;
         public int ParamCount;
     }
 
@@ -140,13 +138,11 @@ namespace ScriptEngine.Machine
     }
 
     /// <summary>Values that the host hands a module instance under the names the module declared.</summary>
-    public class ExternalContextData : IEnumerable<KeyValuePair<string, IValue>>
+    public class ExternalContextData
     {
         readonly Dictionary<string, IValue> _values = new Dictionary<string, IValue>(StringComparer.OrdinalIgnoreCase);
         public void Add(string name, IValue value) => _values.Add(name, value);
         public IValue this[string name] => _values[name];
-        public IEnumerator<KeyValuePair<string, IValue>> GetEnumerator() => _values.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }
 
@@ -179,7 +175,6 @@ namespace ScriptEngine.Machine.Contexts
     [AttributeUsage(AttributeTargets.Method)]
     public class ScriptConstructorAttribute : Attribute
     {
-        public string Name { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Parameter)]
@@ -217,7 +212,7 @@ namespace ScriptEngine.Machine.Contexts
         public override string AsString() => typeof(T).GetCustomAttribute<ContextClassAttribute>()?.Name ?? base.AsString();
 
         public IEnumerable<MethodInfo> GetMethods() =>
-            _methods.Select(m => new MethodInfo { Name = m.Names.Name, Alias = m.Names.Alias, ParamCount = m.Method.GetParameters().Length });
+            _methods.Select(m => new MethodInfo { Name = m.Names.Name, ParamCount = m.Method.GetParameters().Length });
 
         public int FindMethod(string name)
         {
@@ -277,7 +272,6 @@ namespace ScriptEngine.Machine.Contexts
 
         public TypeDescriptor TypeRepresentation { get; }
         public TypeDescriptor ValuesType { get; }
-        public IEnumerable<EnumerationValue> ValuesInternal => _values.Select(v => v.Value);
 
         public void AddValue(string name, string alias, EnumerationValue value) => _values.Add((name, alias, value));
 
