@@ -139,7 +139,8 @@ public class {0} : CustomForm
                         var request = listener.GetContext();
                         var body = Encoding.UTF8.GetBytes("содержимое файла");
                         request.Response.StatusCode = request.Request.Url.AbsolutePath == "/file.txt" ? 200 : 404;
-                        request.Response.OutputStream.Write(body, 0, request.Response.StatusCode == 200 ? body.Length : 0);
+                        request.Response.ContentLength64 = request.Response.StatusCode == 200 ? body.Length : 0;
+                        request.Response.OutputStream.Write(body, 0, (int)request.Response.ContentLength64);
                         request.Response.Close();
                     }
                 }
@@ -150,26 +151,31 @@ public class {0} : CustomForm
             server.Start();
             try
             {
-                var target = Path.Combine(_dir, "file.txt");
-                var download = (DownloadFileContext)DownloadFileContext.Constructor();
-                download.SetAction(_module, "ПриЗагрузке", ValueFactory.Create("п"), "ПриОшибке");
-                download.Start($"http://127.0.0.1:{port}/file.txt", target);
-                Ui.WaitFor(() => Messages().Any(m => m.StartsWith("ПриЗагрузке")));
-                Assert.Equal("содержимое файла", File.ReadAllText(target));
-
-                var missing = (DownloadFileContext)DownloadFileContext.Constructor();
-                missing.SetAction(_module, "ПриЗагрузке", ValueFactory.Create("п"), "ПриОшибке");
-                missing.Start($"http://127.0.0.1:{port}/missing.txt", Path.Combine(_dir, "missing.txt"));
-                Ui.WaitFor(() => Messages().Any(m => m.StartsWith("ПриОшибке")));
-
-                Assert.Equal(new[] { "ПриЗагрузке(п)" }, Messages().Where(m => m.StartsWith("ПриЗагрузке")));
-                Assert.Matches(@"^ПриОшибке\(.*404.*, п\)$", Messages().Single(m => m.StartsWith("ПриОшибке")));
-                Assert.Empty(Application.OpenForms.OfType<ProgressForm>());
+                Downloads(port);
             }
             finally
             {
                 listener.Stop();
             }
+        }
+
+        private void Downloads(int port)
+        {
+            var target = Path.Combine(_dir, "file.txt");
+            var download = (DownloadFileContext)DownloadFileContext.Constructor();
+            download.SetAction(_module, "ПриЗагрузке", ValueFactory.Create("п"), "ПриОшибке");
+            download.Start($"http://127.0.0.1:{port}/file.txt", target);
+            Ui.WaitFor(() => Messages().Any(m => m.StartsWith("ПриЗагрузке")));
+            Assert.Equal("содержимое файла", File.ReadAllText(target));
+
+            var missing = (DownloadFileContext)DownloadFileContext.Constructor();
+            missing.SetAction(_module, "ПриЗагрузке", ValueFactory.Create("п"), "ПриОшибке");
+            missing.Start($"http://127.0.0.1:{port}/missing.txt", Path.Combine(_dir, "missing.txt"));
+            Ui.WaitFor(() => Messages().Any(m => m.StartsWith("ПриОшибке")));
+
+            Assert.Equal(new[] { "ПриЗагрузке(п)" }, Messages().Where(m => m.StartsWith("ПриЗагрузке")));
+            Assert.Matches(@"^ПриОшибке\(.*404.*, п\)$", Messages().Single(m => m.StartsWith("ПриОшибке")));
+            Assert.Empty(Application.OpenForms.OfType<ProgressForm>());
         }
 
         [Fact]

@@ -1,8 +1,9 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using Microsoft.Win32;
 
 namespace TurboConf.Core
@@ -10,25 +11,56 @@ namespace TurboConf.Core
     public static class AppUtils
     {
         /// <summary>
-        /// Downloads the file with its progress on the form, then calls onDone with the path, or
-        /// onError with the error's text.
+        /// Downloads the file in the background with its progress on the form, then calls onDone with
+        /// the path, or onError with the error's text, on the form's thread.
         /// </summary>
         public static void DownloadFile(string url, string path, INotificationForm form, Action<string> onDone, Action<string> onError)
         {
-            var client = new WebClient();
-            client.DownloadProgressChanged += (s, e) =>
-                (form as ProgressForm)?.SetProgress(e.ProgressPercentage, $"{Path.GetFileName(path)}: {e.BytesReceived} байт");
-            client.DownloadFileCompleted += (s, e) =>
+            void OnFormThread(Action action)
             {
-                client.Dispose();
-                form.Close();
-                if (e.Error != null)
-                    onError?.Invoke(e.Error.Message);
+                if (form is Control window && window.InvokeRequired)
+                    window.BeginInvoke(action);
                 else
-                    onDone?.Invoke(path);
-            };
+                    action();
+            }
+
             form.Show();
-            client.DownloadFileAsync(new Uri(url), path);
+            Task.Run(() =>
+            {
+                try
+                {
+                    using (var client = new WebClient())
+                    using (var source = client.OpenRead(url))
+                    using (var target = File.Create(path))
+                    {
+                        var total = long.TryParse(client.ResponseHeaders[HttpResponseHeader.ContentLength], out var length) ? length : 0;
+                        var buffer = new byte[81920];
+                        long received = 0;
+                        int read;
+                        while ((read = source.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            target.Write(buffer, 0, read);
+                            received += read;
+                            var text = $"{Path.GetFileName(path)}: {received} байт";
+                            var percent = total > 0 ? (int)(received * 100 / total) : 0;
+                            OnFormThread(() => (form as ProgressForm)?.SetProgress(percent, text));
+                        }
+                    }
+                    OnFormThread(() =>
+                    {
+                        form.Close();
+                        onDone?.Invoke(path);
+                    });
+                }
+                catch (Exception e)
+                {
+                    OnFormThread(() =>
+                    {
+                        form.Close();
+                        onError?.Invoke(e.Message);
+                    });
+                }
+            });
         }
     }
 }
