@@ -45,8 +45,8 @@ namespace TurboConf.Core.Module
         }
 
         /// <summary>The method around the position, if there is one: the position is after its first character, up to its end.</summary>
-        internal static (int Start, int End, CodeScopeType Type)? GetMethodAt(string text, int pos) =>
-            GetMethods(text).Where(m => m.Start < pos && pos <= m.End).Select(m => ((int, int, CodeScopeType)?)m).FirstOrDefault();
+        internal static (int Start, int End, CodeScopeType Type)? GetMethodAt(List<(int Start, int End, CodeScopeType Type)> methods, int pos) =>
+            methods.Where(m => m.Start < pos && pos <= m.End).Select(m => ((int, int, CodeScopeType)?)m).FirstOrDefault();
 
         /// <summary>
         /// The text to the left of the position inside its block: from the start of the method around
@@ -55,9 +55,10 @@ namespace TurboConf.Core.Module
         public static string GetMethodText(string text, int pos, out int start, out CodeScopeType codeScopeType)
         {
             pos = Math.Max(0, Math.Min(pos, text.Length));
-            var method = GetMethodAt(text, pos);
+            var methods = GetMethods(text);
+            var method = GetMethodAt(methods, pos);
             codeScopeType = method?.Type ?? CodeScopeType.ДругойТип;
-            start = method?.Start ?? GetMethods(text).Where(m => m.End <= pos).Select(m => m.End).DefaultIfEmpty(0).Max();
+            start = method?.Start ?? methods.Where(m => m.End <= pos).Select(m => m.End).DefaultIfEmpty(0).Max();
             return text.Substring(start, pos - start);
         }
 
@@ -109,7 +110,7 @@ namespace TurboConf.Core.Analyzers
         /// </summary>
         public static string GetFullMethodText(string text, int pos, out int start, out int end, out CodeScopeType codeScopeType)
         {
-            var method = TextProcessor.GetMethodAt(text, pos);
+            var method = TextProcessor.GetMethodAt(TextProcessor.GetMethods(text), pos);
             start = method?.Start ?? -1;
             end = method?.End ?? -1;
             codeScopeType = method?.Type ?? CodeScopeType.ДругойТип;
