@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using ScriptEngine.HostedScript.Library;
 using TurboConf.Core;
@@ -138,32 +136,6 @@ namespace TurboConf.Tests
             finally
             {
                 TurboApi.TraceListener.MessageReceived -= trace;
-            }
-        }
-
-        [Fact]
-        public void TheDebuggerListensOnItsPortWhileTheProgramRuns()
-        {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            var port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            TurboConf.Service.Properties.Settings.Default.DebuggerEnabled = true;
-            TurboConf.Service.Properties.Settings.Default.DebuggerPort = port;
-            try
-            {
-                var host = new HostApplicationForm();
-                host.Show();
-                using (var client = new TcpClient())
-                    client.Connect(IPAddress.Loopback, port);
-                Assert.Contains(Application.OpenForms.OfType<PopupNotificationForm>(), p => p.Controls[0].Text.Contains($"порту: {port}"));
-
-                host.Close();
-                Assert.Throws<SocketException>(() => new TcpClient().Connect(IPAddress.Loopback, port));
-            }
-            finally
-            {
-                TurboConf.Service.Properties.Settings.Default.Reload();
             }
         }
     }

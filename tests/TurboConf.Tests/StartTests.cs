@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using ScriptEngine.HostedScript.Library;
@@ -42,11 +43,7 @@ namespace TurboConf.Tests
         [Fact]
         public void PendingUpdatesReplaceTheirFilesAndTheProgramStartsAnew()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "turboconf-update-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var bin = AppDomain.CurrentDomain.BaseDirectory;
-            foreach (var file in Directory.GetFiles(bin))
-                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            var dir = CopyOfTheProgram();
             File.WriteAllText(Path.Combine(dir, "a.txt"), "old");
             File.WriteAllText(Path.Combine(dir, "a.txt.update"), "new");
             File.WriteAllText(Path.Combine(dir, "b.update.txt.update"), "added");
@@ -66,6 +63,48 @@ namespace TurboConf.Tests
                 foreach (var process in ProgramsStartedIn(dir))
                     process.Kill();
             }
+        }
+
+        [Fact]
+        public void TheDebuggerTurnedOnInTheProgramsConfigListensOnItsPort()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var dir = CopyOfTheProgram();
+            var config = Path.Combine(dir, "TurboConf.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("<value>False</value>", "<value>True</value>").Replace("<value>2801</value>", $"<value>{port}</value>"));
+            var program = Process.Start(new ProcessStartInfo("mono", "TurboConf.exe") { WorkingDirectory = dir, UseShellExecute = false });
+            try
+            {
+                Ui.WaitFor(() =>
+                {
+                    try
+                    {
+                        new TcpClient().Connect(IPAddress.Loopback, port);
+                        return true;
+                    }
+                    catch (SocketException)
+                    {
+                        return false;
+                    }
+                }, 30000);
+            }
+            finally
+            {
+                program.Kill();
+            }
+        }
+
+        /// <summary>A folder of its own holding the program as the build places it.</summary>
+        private static string CopyOfTheProgram()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "turboconf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            return dir;
         }
 
         private static Process[] ProgramsStartedIn(string dir) =>

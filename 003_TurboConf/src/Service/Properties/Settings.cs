@@ -7,20 +7,12 @@ namespace TurboConf.Service.Properties
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("False")]
-        public bool DebuggerEnabled
-        {
-            get => (bool)this[nameof(DebuggerEnabled)];
-            set => this[nameof(DebuggerEnabled)] = value;
-        }
+        public bool DebuggerEnabled => (bool)this[nameof(DebuggerEnabled)];
 
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("2801")]
-        public int DebuggerPort
-        {
-            get => (int)this[nameof(DebuggerPort)];
-            set => this[nameof(DebuggerPort)] = value;
-        }
+        public int DebuggerPort => (int)this[nameof(DebuggerPort)];
     }
 }
