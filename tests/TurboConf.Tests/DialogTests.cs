@@ -15,7 +15,7 @@ using Xunit;
 
 namespace TurboConf.Tests
 {
-    public class DialogTests : IDisposable
+    public class DialogTests : HostTests
     {
         private const string Module = @"
 Процедура ПриВводе(Значение, Отмена, Параметры = Неопределено)
@@ -28,27 +28,14 @@ namespace TurboConf.Tests
 КонецПроцедуры";
 
         private static readonly IntPtr Configurator = new IntPtr(555);
-        private readonly HostApplicationForm _host;
         private readonly IRuntimeContextInstance _module;
 
         public DialogTests()
         {
-            _host = new HostApplicationForm();
-            _host.Show();
-            _module = Ui.ScriptModule(_host, Module);
-            HostApplicationForm.OutputItems.Clear();
+            _module = Ui.ScriptModule(Host, Module);
             TurboApi.SetForegroundWindow(Configurator);
             Helpers.SetClipboard("буфер");
         }
-
-        public void Dispose()
-        {
-            _host.Close();
-            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
-                form.Close();
-        }
-
-        private static string[] Messages() => HostApplicationForm.OutputItems.Select(i => i.DisplayedValue).ToArray();
 
         private static IEnumerable<T> All<T>(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => All<Control>(c).Prepend(c)).OfType<T>();

@@ -18,7 +18,7 @@ using MethodInfo = ScriptEngine.Machine.MethodInfo;
 
 namespace TurboConf.Tests
 {
-    public class ScriptApiTests : IDisposable
+    public class ScriptApiTests : HostTests
     {
         private const string Module = @"
 Процедура ПриОтвете(Результат, Отмена)
@@ -49,28 +49,20 @@ public class {0} : CustomForm
     }}
 }}";
 
-        private readonly HostApplicationForm _host;
         private readonly IRuntimeContextInstance _module;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "turboconf-" + Guid.NewGuid().ToString("N"));
 
         public ScriptApiTests()
         {
-            _host = new HostApplicationForm();
-            _host.Show();
-            _module = Ui.ScriptModule(_host, Module);
-            HostApplicationForm.OutputItems.Clear();
+            _module = Ui.ScriptModule(Host, Module);
             Directory.CreateDirectory(_dir);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            _host.Close();
-            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
-                form.Close();
+            base.Dispose();
             Directory.Delete(_dir, true);
         }
-
-        private static string[] Messages() => HostApplicationForm.OutputItems.Select(i => i.DisplayedValue).ToArray();
 
         private string FormFile(string className, string source)
         {

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace TurboConf.Tests
 {
-    public class ScriptRunTests : IDisposable
+    public class ScriptRunTests : HostTests
     {
         private const string Module = @"
 Процедура Привет(Имя, Знач Возраст = 0) Экспорт
@@ -25,39 +25,31 @@ EndProcedure
 Процедура ПриЗакрытииКонфигуратора()
 КонецПроцедуры";
 
-        private readonly HostApplicationForm _host;
         private readonly Script _script;
 
         public ScriptRunTests()
         {
-            _host = new HostApplicationForm();
-            _host.Show();
-            HostApplicationForm.OutputItems.Clear();
             var file = Path.Combine(Path.GetTempPath(), $"test-{Guid.NewGuid():N}.os");
             File.WriteAllText(file, Module);
             _script = new Script { FileName = file, ScriptName = "Тест", HideActions = true };
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             File.Delete(_script.FileName);
-            _host.Close();
-            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
-                form.Close();
+            base.Dispose();
             TurboApi.ConnectedProcesses.Clear();
             TurboApi.LastDocuments.Clear();
             TurboApi.Documents.Clear();
         }
 
-        private static string[] Messages() => HostApplicationForm.OutputItems.Select(i => i.DisplayedValue).ToArray();
-
         [Fact]
         public void TheEntryPointIsCalledWithItsParametersFromTheModuleCompiledOnce()
         {
-            _host.RunScript(_script, "привет", null, new IVariable[] { Variable.Create(ValueFactory.Create("Мир")), Variable.Create(ValueFactory.Create(5)) });
+            Host.RunScript(_script, "привет", null, new IVariable[] { Variable.Create(ValueFactory.Create("Мир")), Variable.Create(ValueFactory.Create(5)) });
             var module = _script.LoadedModule;
             File.Delete(_script.FileName);
-            _host.RunScript(_script, "ПРИВЕТ", null, new IVariable[] { Variable.Create(ValueFactory.Create("Снова")) });
+            Host.RunScript(_script, "ПРИВЕТ", null, new IVariable[] { Variable.Create(ValueFactory.Create("Снова")) });
 
             Assert.Equal(new[] { "Привет(Мир, 5)", "Привет(Снова)" }, Messages().Where(m => m.StartsWith("Привет(")));
             Assert.Same(module, _script.LoadedModule);
@@ -70,7 +62,7 @@ EndProcedure
         [Fact]
         public void AMissingEntryPointGivesAPopupAndAnError()
         {
-            _host.RunScript(_script, "НетТакого");
+            Host.RunScript(_script, "НетТакого");
             Application.DoEvents();
 
             var error = HostApplicationForm.OutputItems.Single(i => i.Status == MessageStatusEnum.Important);
@@ -90,7 +82,7 @@ EndProcedure
             HostApplicationForm.MessageReceived += scriptCopies;
             try
             {
-                _host.RunScript(_script, "Привет");
+                Host.RunScript(_script, "Привет");
             }
             finally
             {
@@ -103,13 +95,13 @@ EndProcedure
         [Fact]
         public void AT9HandlerKeepsTheStatusFormAndTheProcessOthersCloseThem()
         {
-            _host.RunScript(_script, "ПриПолученииДанныхТ9");
+            Host.RunScript(_script, "ПриПолученииДанныхТ9");
             Application.DoEvents();
             Assert.True(TurboApi.StatusForm.Visible);
             Assert.True(TurboApi.IsProcess);
             var t9StatusForm = TurboApi.StatusForm;
 
-            _host.RunScript(_script, "Привет");
+            Host.RunScript(_script, "Привет");
             Application.DoEvents();
             Assert.True(TurboApi.StatusForm.IsDisposed);
             Assert.False(TurboApi.IsProcess);
@@ -132,7 +124,7 @@ EndProcedure
             ScriptingEngine.ObjectCreated += created;
             try
             {
-                _host.RunScript(_script, "Привет", new ScriptOptions { ProcessId = 4242, RequestDocInfo = true });
+                Host.RunScript(_script, "Привет", new ScriptOptions { ProcessId = 4242, RequestDocInfo = true });
                 var designer = (StructureImpl)instance.ExternalContext["Конфигуратор"];
                 string Field(IValue structure, string name) => ((StructureImpl)structure).GetPropValue(name).AsString();
 
@@ -147,12 +139,12 @@ EndProcedure
                 Assert.Equal("Текст последнего", Field(designer.GetPropValue("ПоследнийДокумент"), "Текст"));
                 Assert.Equal("7", Field(designer.GetPropValue("ПоследнийДокумент"), "Позиция"));
 
-                _host.RunScript(_script, "ПриЗакрытииКонфигуратора", new ScriptOptions { ProcessId = 4242 });
+                Host.RunScript(_script, "ПриЗакрытииКонфигуратора", new ScriptOptions { ProcessId = 4242 });
                 Assert.Equal("", instance.ExternalContext["Конфигуратор"].AsString());
                 Assert.IsNotType<StructureImpl>(instance.ExternalContext["Конфигуратор"]);
 
                 TurboApi.ConnectedProcesses.Clear();
-                _host.RunScript(_script, "Привет", new ScriptOptions { ProcessId = 4242 });
+                Host.RunScript(_script, "Привет", new ScriptOptions { ProcessId = 4242 });
                 Assert.IsNotType<StructureImpl>(instance.ExternalContext["Конфигуратор"]);
             }
             finally

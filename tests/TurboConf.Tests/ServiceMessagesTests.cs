@@ -10,24 +10,8 @@ using Xunit;
 
 namespace TurboConf.Tests
 {
-    public class ServiceMessagesTests : IDisposable
+    public class ServiceMessagesTests : HostTests
     {
-        private readonly HostApplicationForm _host;
-
-        public ServiceMessagesTests()
-        {
-            _host = new HostApplicationForm();
-            _host.Show();
-            HostApplicationForm.OutputItems.Clear();
-        }
-
-        public void Dispose()
-        {
-            _host.Close();
-            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
-                form.Close();
-        }
-
         private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         [Fact]
@@ -41,8 +25,8 @@ namespace TurboConf.Tests
                 TurboApi.TraceError("ошибка");
                 TurboApi.TraceListener.Write("предупреждение", "WARNING");
                 TurboApi.TraceDebug("отладка");
-                _host.Echo("сообщение скрипта", MessageStatusEnum.Attention);
-                _host.Echo("обычное");
+                Host.Echo("сообщение скрипта", MessageStatusEnum.Attention);
+                Host.Echo("обычное");
             }
             finally
             {
@@ -63,11 +47,11 @@ namespace TurboConf.Tests
         [Fact]
         public void TheOutputWindowSearchesFiltersAndTakesNewMessages()
         {
-            _host.Echo("Скрипт запущен");
-            _host.Echo("Ошибка в скрипте:\r\nстрока 5", MessageStatusEnum.Important);
-            _host.Echo("Очень важно", MessageStatusEnum.VeryImportant);
-            _host.Echo("Внимание", MessageStatusEnum.Attention);
-            var output = new OutputForm(_host.Handle, IntPtr.Zero);
+            Host.Echo("Скрипт запущен");
+            Host.Echo("Ошибка в скрипте:\r\nстрока 5", MessageStatusEnum.Important);
+            Host.Echo("Очень важно", MessageStatusEnum.VeryImportant);
+            Host.Echo("Внимание", MessageStatusEnum.Attention);
+            var output = new OutputForm(Host.Handle, IntPtr.Zero);
             output.Show();
             Application.DoEvents();
             var list = Find<ListBox>(output, "listBoxFoundItems");
@@ -95,15 +79,15 @@ namespace TurboConf.Tests
             Assert.Equal("Пришло, пока окно открыто", Shown().Last());
 
             output.Close();
-            _host.Echo("После закрытия");
+            Host.Echo("После закрытия");
             Assert.Equal(5, list.Items.Count);
         }
 
         [Fact]
         public void TheMainWindowOffersTheServiceMessages()
         {
-            _host.Echo("Проверка");
-            var button = _host.Controls.OfType<Button>().Single(b => b.Text == "Служебные сообщения");
+            Host.Echo("Проверка");
+            var button = Host.Controls.OfType<Button>().Single(b => b.Text == "Служебные сообщения");
 
             button.PerformClick();
 

@@ -80,4 +80,25 @@ namespace TurboConf.Tests
             Assert.True(thread.Join(15000));
         }
     }
+
+    /// <summary>Tests against the program's shown main window, its service messages emptied; every window is closed afterwards.</summary>
+    public abstract class HostTests : IDisposable
+    {
+        protected readonly HostApplicationForm Host = new HostApplicationForm();
+
+        protected HostTests()
+        {
+            Host.Show();
+            HostApplicationForm.OutputItems.Clear();
+        }
+
+        public virtual void Dispose()
+        {
+            Host.Close();
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                form.Close();
+        }
+
+        protected static string[] Messages() => HostApplicationForm.OutputItems.Select(i => i.DisplayedValue).ToArray();
+    }
 }
