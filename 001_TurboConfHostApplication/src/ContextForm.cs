@@ -234,7 +234,7 @@ namespace TurboConf.HostApplication
 
                 var arguments = new IValue[]
                 {
-                    val, Parameters
+                    val, Parameters ?? ValueFactory.Create()
                 };
                 context.CallAsProcedure(ind, arguments);
 

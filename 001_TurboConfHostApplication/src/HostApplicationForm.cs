@@ -32,7 +32,7 @@ namespace TurboConf.HostApplication
         public static event EventHandler<OutputEventArgs> MessageReceived;
         
         /// <summary>
-        /// Static and unsynchronized. Every form instance and thread appends here, and items are
+        /// Static. Every form instance and thread appends here, one at a time, and items are
         /// never removed.
         /// </summary>
         public static System.Collections.Generic.List<OutputItem> OutputItems = new System.Collections.Generic.List<OutputItem>();
@@ -120,6 +120,7 @@ namespace TurboConf.HostApplication
             stopWatch.Start();
 
             IValue res = null;
+            HostedScriptEngine engine = null;
 
             // Captured before the script runs, so the window and layout restored later belong to
             // the window that was active at the hotkey.
@@ -169,9 +170,9 @@ namespace TurboConf.HostApplication
 
                 TurboApi.ScriptRunning = true;
 
-                // Off the UI thread a fresh engine is built for this call, while the compiled
-                // module cached on the script is shared across engines.
-                var engine = InitEngine(InvokeRequired);
+                // Off the UI thread a fresh engine is built for this call and disposed after it,
+                // while the compiled module cached on the script is shared across engines.
+                engine = InitEngine(InvokeRequired);
                 // Compiles only on first use. Later runs reuse LoadedModule, so changes to the
                 // file are not picked up until it is cleared.
                 if (script.LoadedModule == null)
@@ -353,6 +354,8 @@ namespace TurboConf.HostApplication
 
                 TurboApi.ScriptRunning = false;
                 TurboApi.RunningScript = null;
+                if (engine != _engine)
+                    engine?.Dispose();
 
                 // Asks the original window to switch back to the layout captured before the run.
                 User32.PostMessage(ibd, WM.INPUTLANGCHANGEREQUEST, IntPtr.Zero, layout);
@@ -392,7 +395,8 @@ namespace TurboConf.HostApplication
         {
             var msg = new OutputItem(status.ToString(), GetMessageString(str), status, DateTime.Now);
             MessageReceived?.Invoke(this, new OutputEventArgs() { OutputItem = msg });
-            OutputItems.Add(msg);
+            lock (OutputItems)
+                OutputItems.Add(msg);
         }
 
 

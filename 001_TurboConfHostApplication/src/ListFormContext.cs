@@ -52,7 +52,7 @@ namespace TurboConf.HostApplication
         }
         /// <summary>
         /// Setting Items rebuilds the displayed list from each map's filter text and display text.
-        /// Setting null leaves the form's previous items in place.
+        /// Setting null empties the form's list.
         /// </summary>
         [ContextProperty("Данные", "Items")]
         public ArrayImpl Items
@@ -75,6 +75,8 @@ namespace TurboConf.HostApplication
                     }
                     _form.Items = items;
                 }
+                else
+                    _form.Items = new List<DisplayedItem>();
             }
         }
         [ContextProperty("ВыбранноеЗначение", "SelectedItem")]

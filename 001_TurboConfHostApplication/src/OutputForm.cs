@@ -151,9 +151,9 @@ namespace TurboConf.HostApplication
                 
                 listBoxFoundItems.EndUpdate();
                 // Scrolls to the end so the newest messages are visible.
-                if (_items.Count > 0)
+                if (listBoxFoundItems.Items.Count > 0)
                 {
-                   listBoxFoundItems.TopIndex = _items.Count - 1; 
+                   listBoxFoundItems.TopIndex = listBoxFoundItems.Items.Count - 1; 
                 }
                 return;
             }
@@ -336,11 +336,16 @@ namespace TurboConf.HostApplication
         private void AddItem(OutputEventArgs args)
         {
             _items.Add(args.OutputItem);
+            // A message that the search or «Важные» hides is kept, but not shown.
+            var item = args.OutputItem;
+            if (!string.IsNullOrEmpty(textBoxSearch.Text) && !Regex.IsMatch(item.ShortText, Regex.Escape(textBoxSearch.Text), RegexOptions.IgnoreCase)
+                || checkBoxExtFiles.Checked && item.Status != MessageStatusEnum.Important && item.Status != MessageStatusEnum.VeryImportant)
+                return;
             listBoxFoundItems.BeginUpdate();
             listBoxFoundItems.Items.Add(args.OutputItem);
-            if (_items.Count > 0)
+            if (listBoxFoundItems.Items.Count > 0)
             {
-                listBoxFoundItems.TopIndex = _items.Count - 1;    
+                listBoxFoundItems.TopIndex = listBoxFoundItems.Items.Count - 1;    
             }
             listBoxFoundItems.EndUpdate();
             listBoxFoundItems.Height = listBoxFoundItems.ItemHeight * (listBoxFoundItems.Items.Count + 1);
@@ -380,6 +385,9 @@ namespace TurboConf.HostApplication
         }
        
             #region ListBox DrawItem
+        private static readonly Brush ImportantBrush = new SolidBrush(Color.FromArgb(255, 199, 206));
+        private static readonly Brush AttentionBrush = new SolidBrush(Color.FromArgb(255, 235, 156));
+
         private void listBoxFoundItems_DrawItem(object sender, DrawItemEventArgs e)
         {
             // An owner-drawn list raises DrawItem with index -1 when it is empty, so that index
@@ -397,11 +405,11 @@ namespace TurboConf.HostApplication
             // others use the window colour.
             if (item.Status == MessageStatusEnum.VeryImportant || item.Status == MessageStatusEnum.Important)
             {
-                backColor = new SolidBrush(Color.FromArgb(255, 199, 206));
+                backColor = ImportantBrush;
             }
             else if (item.Status == MessageStatusEnum.Attention)
             {
-                  backColor = new SolidBrush(Color.FromArgb(255, 235, 156));
+                  backColor = AttentionBrush;
             }
             Color foreColor = SystemColors.ControlText;
             // Selection highlight overrides the status colour.

@@ -18,7 +18,7 @@ namespace TurboConf.HostApplication
     {
         private static class NativeMethods
         {
-            [DllImport("kernel32.dll", CallingConvention = CallingConvention.Cdecl)]
+            [DllImport("kernel32.dll")]
             internal static extern bool SetDllDirectory(string pathName);
 
             [DllImport("dwmapi.dll", PreserveSig = false)]
@@ -59,12 +59,13 @@ namespace TurboConf.HostApplication
             {
                 // Pending updates are files next to the executable with an .update suffix; each
                 // one replaces the file with the same name without that suffix.
-                var filesToUpdate = Directory.GetFiles(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "*.update");
+                var programFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                var filesToUpdate = Directory.GetFiles(programFolder, "*.update");
                 foreach (var file in filesToUpdate)
                 {
-                    // Replace strips every ".update" occurrence, not only the suffix, so a name
-                    // such as a.update.dll.update becomes a.dll.
-                    var destinationFile = file.Replace(".update", "");
+                    // Replace strips every ".update" occurrence in the name, not only the suffix,
+                    // so a name such as a.update.dll.update becomes a.dll; the folder is kept.
+                    var destinationFile = Path.Combine(programFolder, Path.GetFileName(file).Replace(".update", ""));
 
                     if (File.Exists(destinationFile))
                     {
@@ -78,9 +79,9 @@ namespace TurboConf.HostApplication
                 if (filesToUpdate.Any())
                 {
                     if (TurboConfSingleton.Instance.IsTurboStore)
-                        Process.Start("TurboStore.exe");
+                        Process.Start(Path.Combine(programFolder, "TurboStore.exe"));
                     else
-                        Process.Start("TurboConf.exe");
+                        Process.Start(Path.Combine(programFolder, "TurboConf.exe"));
 
                     Environment.Exit(0);
                 }

@@ -108,12 +108,14 @@ namespace TurboConf.HostApplication
             {
                 _items = value;
 
-                // Setting null clears _items but leaves the list that is already on the form.
+                // Setting null empties the list on the form too.
                 if (_items != null)
                 {
                     var items = _items.Select(i => i.Key.ToString()).ToList();
                     _form.Items = items;
                 }
+                else
+                    _form.Items = new List<string>();
             }
         }
 
@@ -125,7 +127,6 @@ namespace TurboConf.HostApplication
                 if(_form.SelectedIndex >= 0)
                 {
                     // Relies on the map enumerating in the same order when Items was set and now.
-                    // Throws if _items is null or the index is past the end.
                     var values = _items.Select(impl => impl.Value).ToList();
                     return values[_form.SelectedIndex];
                 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -223,6 +224,16 @@ public class {0} : CustomForm
         {
             foreach (var name in Enum.GetNames(typeof(KeysEnum)))
                 Assert.Equal((long)(Keys)Enum.Parse(typeof(Keys), name), Convert.ToInt64(Enum.Parse(typeof(KeysEnum), name)));
+        }
+
+        [Fact]
+        public void TheAutomationElementsMembersSitInTheirNativeVtableSlots()
+        {
+            var element = typeof(HostApplicationForm).Assembly.GetType("UIAutomationClient.IUIAutomationElement");
+            // IUnknown's three slots come first; then SetFocus is method 0, get_CurrentName 20 and get_CurrentIsEnabled 25.
+            Assert.Equal(3, Marshal.GetComSlotForMethodInfo(element.GetMethod("SetFocus")));
+            Assert.Equal(23, Marshal.GetComSlotForMethodInfo(element.GetProperty("CurrentName").GetMethod));
+            Assert.Equal(28, Marshal.GetComSlotForMethodInfo(element.GetProperty("CurrentIsEnabled").GetMethod));
         }
     }
 }

@@ -22,6 +22,14 @@ namespace UIAutomationClient
         [MethodImpl(MethodImplOptions.InternalCall)]
         void SetFocus();
 
+        // The native methods between SetFocus and CurrentName (GetRuntimeId up to
+        // get_CurrentLocalizedControlType) are not used here; each placeholder below holds one of
+        // their vtable slots, so that CurrentName is called in its own slot.
+        void _VtblGap1(); void _VtblGap2(); void _VtblGap3(); void _VtblGap4(); void _VtblGap5();
+        void _VtblGap6(); void _VtblGap7(); void _VtblGap8(); void _VtblGap9(); void _VtblGap10();
+        void _VtblGap11(); void _VtblGap12(); void _VtblGap13(); void _VtblGap14(); void _VtblGap15();
+        void _VtblGap16(); void _VtblGap17(); void _VtblGap18(); void _VtblGap19();
+
         /// <summary>
         /// Element's current name as reported by the provider; it may be empty.
         /// </summary>
@@ -32,6 +40,10 @@ namespace UIAutomationClient
             [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)]
             get;
         }
+
+        // Placeholders for the four native getters between CurrentName and CurrentIsEnabled.
+        void _VtblGap20(); void _VtblGap21(); void _VtblGap22(); void _VtblGap23();
+
         /// <summary>
         /// Native BOOL returned as int: 0 means disabled and any nonzero value means enabled, so
         /// test "!= 0" rather than "== 1".
