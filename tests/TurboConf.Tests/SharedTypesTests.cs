@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using TurboConf.Service;
@@ -50,6 +51,20 @@ namespace TurboConf.Tests
             var distinct = items.Distinct(new T9ItemComparer()).ToList();
 
             Assert.Equal(new[] { items[0], items[2], items[3], items[4] }, distinct);
+        }
+
+        [Fact]
+        public void T9ItemComparerSlowRemovesItemsThatDifferOnlyInCase()
+        {
+            var comparer = (IEqualityComparer<T9Item>)Activator.CreateInstance(typeof(T9ItemComparer).Assembly.GetType("TurboConf.Service.T9ItemComparerSlow"));
+            var items = new List<T9Item>
+            {
+                new T9Item("сообщ", "Сообщить(", false, true),
+                new T9Item("СООБЩ", "сообщить(", false, true),
+                new T9Item("сообщ", "Сообщить()", false, true),
+            };
+
+            Assert.Equal(new[] { items[0], items[2] }, items.Distinct(comparer));
         }
 
         [Fact]

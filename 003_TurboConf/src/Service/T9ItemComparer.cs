@@ -26,10 +26,9 @@ namespace TurboConf.Service
 			if (ReferenceEquals(t9Item, null))
 				return 0;
 
-			// Hashes are case-sensitive while Equals ignores case, so "Abc" and "abc" compare
-			// equal but can hash apart and escape deduplication in a HashSet or Distinct.
-			int hashDisplayedValue = t9Item.DisplayedValue == null ? 0 : t9Item.DisplayedValue.GetHashCode();
-			int hashValueForFilter = t9Item.ValueForFilter == null ? 0 : t9Item.ValueForFilter.GetHashCode();
+			// Hashed as Equals compares, so "Abc" and "abc" land in the same bucket.
+			int hashDisplayedValue = t9Item.DisplayedValue == null ? 0 : System.StringComparer.CurrentCultureIgnoreCase.GetHashCode(t9Item.DisplayedValue);
+			int hashValueForFilter = t9Item.ValueForFilter == null ? 0 : System.StringComparer.CurrentCultureIgnoreCase.GetHashCode(t9Item.ValueForFilter);
 
 			return hashDisplayedValue ^ hashValueForFilter;
 		}
@@ -56,9 +55,9 @@ namespace TurboConf.Service
 			if (t9Item.ValueForFilter == null)
 				return 0;
 
-			// Lowercasing keeps the hash consistent with the case-insensitive Equals, so "Foo" and
-			// "foo" land in the same bucket.
-			return t9Item.ValueForFilter.ToLower().GetHashCode();
+			// Hashed as Equals compares, ordinally ignoring case, so "Foo" and "foo" land in the
+			// same bucket under any culture.
+			return System.StringComparer.OrdinalIgnoreCase.GetHashCode(t9Item.ValueForFilter);
 		}
 	}
 
@@ -76,7 +75,7 @@ namespace TurboConf.Service
 		public int GetHashCode(Shared.T9Item obj)
 		{
 			// DisplayedValue must be non-null here and in Equals, or both throw.
-			return obj.DisplayedValue.ToLower().GetHashCode();
+			return System.StringComparer.OrdinalIgnoreCase.GetHashCode(obj.DisplayedValue);
 		}
 	}
 }
