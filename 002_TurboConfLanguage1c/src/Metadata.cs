@@ -20,8 +20,6 @@ namespace TurboConf.Language1c
         /// </summary>
         public static bool IsObjectProperty(string name)
         {
-            // Note that the entry "ОбменДанными " carries a trailing space, so the Russian word
-            // typed without the space does not match it. Only the English "DataExchange" is found.
             return _objectProperties.Any(s => s.Equals(name, StringComparison.CurrentCultureIgnoreCase));
         }
 
@@ -773,7 +771,7 @@ namespace TurboConf.Language1c
             "ДополнительныеСвойства", "AdditionalProperties",
             "Код", "Code",
             "Наименование", "Description",
-            "ОбменДанными ", "DataExchange",
+            "ОбменДанными", "DataExchange",
             "ПометкаУдаления", "DeletionMark",
             "Предопределенный", "Predefined",
             "Родитель", "Parent",
