@@ -448,8 +448,8 @@ namespace TurboConf.HostApplication
             buttonOutput.Click += (sender, e) => new OutputForm(Handle, InputLanguage.CurrentInputLanguage.Handle).Show();
             this.Controls.Add(buttonOutput);
             
-            this.FormClosing += ApplicationForm_FormClosing;
-            this.FormClosed += ApplicationForm_FormClosed;
+            this.FormClosing += HostApplicationForm_FormClosing;
+            this.FormClosed += HostApplicationForm_FormClosed;
 
 
 
@@ -459,7 +459,7 @@ namespace TurboConf.HostApplication
         /// Releases the debugger before the engine. This assumes the UI-thread engine was created
         /// in the constructor, so _engine is not null here.
         /// </summary>
-        private void ApplicationForm_FormClosing(object sender, FormClosingEventArgs e)
+        private void HostApplicationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             var reason = "ПользовательЗакрывает";
             if (e.CloseReason != CloseReason.UserClosing)
@@ -478,7 +478,7 @@ namespace TurboConf.HostApplication
             TurboConfSingleton.Instance.MainForm.TraceListener.MessageReceived-=TraceListenerOnMessageReceived;
         }
 
-        private void ApplicationForm_FormClosed(object sender, FormClosedEventArgs e)
+        private void HostApplicationForm_FormClosed(object sender, FormClosedEventArgs e)
         {
 
         }

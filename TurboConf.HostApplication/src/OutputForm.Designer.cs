@@ -107,11 +107,11 @@ namespace TurboConf.HostApplication
             this.listBoxFoundItems.Size = new System.Drawing.Size(416, 56);
             this.listBoxFoundItems.TabIndex = 3;
             this.listBoxFoundItems.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxFoundItems_DrawItem);
-            this.listBoxFoundItems.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listBox1_KeyDown);
-            this.listBoxFoundItems.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listBox1_MouseDoubleClick);
+            this.listBoxFoundItems.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listBoxFoundItems_KeyDown);
+            this.listBoxFoundItems.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listBoxFoundItems_MouseDoubleClick);
             this.listBoxFoundItems.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listBoxFoundItems_MouseDown);
             this.listBoxFoundItems.MouseMove += new System.Windows.Forms.MouseEventHandler(this.listBoxFoundItems_MouseMove);
-            this.listBoxFoundItems.Resize += new System.EventHandler(this.listBox1_Resize);
+            this.listBoxFoundItems.Resize += new System.EventHandler(this.listBoxFoundItems_Resize);
             // 
             // textBoxSearch
             // 
@@ -121,9 +121,9 @@ namespace TurboConf.HostApplication
             this.textBoxSearch.Name = "textBoxSearch";
             this.textBoxSearch.Size = new System.Drawing.Size(416, 20);
             this.textBoxSearch.TabIndex = 2;
-            this.textBoxSearch.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
-            this.textBoxSearch.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBox1_KeyDown);
-            this.textBoxSearch.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox1_KeyPress);
+            this.textBoxSearch.TextChanged += new System.EventHandler(this.textBoxSearch_TextChanged);
+            this.textBoxSearch.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBoxSearch_KeyDown);
+            this.textBoxSearch.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxSearch_KeyPress);
             // 
             // contextMenu
             // 
@@ -166,11 +166,11 @@ namespace TurboConf.HostApplication
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "История окон";
-            this.Activated += new System.EventHandler(this.JumpToForm_Activated);
-            this.Deactivate += new System.EventHandler(this.JumpToForm_Deactivate);
+            this.Activated += new System.EventHandler(this.OutputForm_Activated);
+            this.Deactivate += new System.EventHandler(this.OutputForm_Deactivate);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OutputForm_FormClosing);
-            this.Load += new System.EventHandler(this.JumpToForm_Load);
-            this.Shown += new System.EventHandler(this.JumpToForm_Shown);
+            this.Load += new System.EventHandler(this.OutputForm_Load);
+            this.Shown += new System.EventHandler(this.OutputForm_Shown);
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
             this.contextMenu.ResumeLayout(false);

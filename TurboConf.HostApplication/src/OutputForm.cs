@@ -100,7 +100,7 @@ namespace TurboConf.HostApplication
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-       private void textBox1_TextChanged(object sender, EventArgs e)
+       private void textBoxSearch_TextChanged(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(textBoxSearch.Text))
             {
@@ -110,7 +110,7 @@ namespace TurboConf.HostApplication
             Filter();
         }
 
-        private void JumpToForm_Deactivate(object sender, EventArgs e)
+        private void OutputForm_Deactivate(object sender, EventArgs e)
         {
             // Unpinned, losing focus hides the window and gives it back to the editor; pinned by
             // default from the constructor.
@@ -185,7 +185,7 @@ namespace TurboConf.HostApplication
         {
         }
 
-        private void listBox1_Resize(object sender, EventArgs e)
+        private void listBoxFoundItems_Resize(object sender, EventArgs e)
         {
             // The search box follows the list width, and the form grows to hold both: search box
             // bottom plus list height plus 6.
@@ -194,11 +194,11 @@ namespace TurboConf.HostApplication
             Height = textBoxSearch.Top + textBoxSearch.Height + listBoxFoundItems.Height + 6;
         }
 
-        private void listBox1_KeyDown(object sender, KeyEventArgs e)
+        private void listBoxFoundItems_KeyDown(object sender, KeyEventArgs e)
         {
         }
 
-        private void textBox1_KeyDown(object sender, KeyEventArgs e)
+        private void textBoxSearch_KeyDown(object sender, KeyEventArgs e)
         {
             // Arrow and paging keys move the list selection while the caret stays in the search
             // box; Handled stops the text box acting on them.
@@ -277,7 +277,7 @@ namespace TurboConf.HostApplication
                         }
         }
 
-        private void listBox1_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void listBoxFoundItems_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -296,23 +296,23 @@ namespace TurboConf.HostApplication
             }
         }
 
-        private void textBox1_KeyPress(object sender, KeyPressEventArgs e)
+        private void textBoxSearch_KeyPress(object sender, KeyPressEventArgs e)
         {
         }
 
-        private  void JumpToForm_Activated(object sender, EventArgs e)
+        private  void OutputForm_Activated(object sender, EventArgs e)
         {
             // Typing always goes to the search box whenever the window is activated.
             textBoxSearch.Focus();
         }
 
-        private void JumpToForm_Shown(object sender, EventArgs e)
+        private void OutputForm_Shown(object sender, EventArgs e)
         {
             Activate();
             Filter();
         }
 
-        private void JumpToForm_Load(object sender, EventArgs e)
+        private void OutputForm_Load(object sender, EventArgs e)
         {
             // Starts this window in the layout the editor had when the window was created.
             User32.PostMessage(Handle, (uint) User32.WindowsMessages.WM_INPUTLANGCHANGEREQUEST, IntPtr.Zero, _1cKeyboardLayout);
