@@ -134,8 +134,7 @@ namespace TurboConf.HostApplication
                     // the catch below.
                     var ind = contex.FindMethod(handler);
 
-                    var result = new ArrayImpl();
-                    result = new ArrayImpl(_form.SelectedValues.Select(v => (IValue)ValueFactory.Create(v)).ToArray());
+                    var result = new ArrayImpl(_form.SelectedValues.Select(v => ValueFactory.Create(v)).ToArray());
                     var arguments = new IValue[]
                     {
                         result,

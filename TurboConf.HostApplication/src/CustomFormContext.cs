@@ -94,7 +94,7 @@ namespace TurboConf.HostApplication
                 CustomForm.OldClipboard = currentClipboard;
                 // The form reports its result through this callback, passing the handler name and
                 // a result value.
-                CustomForm.Action = new System.Action<string, object>(aj);
+                CustomForm.Action = CallResultHandler;
             }
         }
 
@@ -103,7 +103,7 @@ namespace TurboConf.HostApplication
         /// converted result and whether the dialog was cancelled. Errors are logged and shown as a
         /// popup, so nothing reaches the form.
         /// </summary>
-        private void aj(String handler, Object result)
+        private void CallResultHandler(String handler, Object result)
         {
             try
             {
@@ -268,10 +268,9 @@ namespace TurboConf.HostApplication
             var results = provider.CompileAssemblyFromSource(parameters, new string[] { sourceCode, designerCode });
             if (results.Errors.HasErrors)
             {
-                string error = "";
                 // Lists every diagnostic, warnings included, for example "2 Errors:" followed by
                 // one "Line: N - text" entry for each.
-                error = results.Errors.Count.ToString() + " Errors:";
+                string error = results.Errors.Count.ToString() + " Errors:";
                 for (int x = 0; x < results.Errors.Count; x++)
                     error = error + "\r\n" +
                                 "Line: " + results.Errors[x].Line.ToString() + " - " +
@@ -319,7 +318,7 @@ namespace TurboConf.HostApplication
         {
             // Searches nested controls. When several controls share the name, only the first match
             // is filled.
-            var contrels = ((Form)CustomForm).Controls.Find(key, true);
+            var contrels = CustomForm.Controls.Find(key, true);
             if (contrels.Length == 0)
             {
                 // Элемент не найден
