@@ -45,7 +45,7 @@ namespace TurboConf.HostApplication
             set { _form.LabelText = value; }
         }
         [ContextProperty("ТекстФильтра", "FilterText")]
-        public string Text
+        public string FilterText
         {
             get { return _form.SearchText; }
             set { _form.SearchText = value; }

@@ -178,7 +178,7 @@ namespace TurboConf.Tests
             var form = Shown<ListForm>();
             var list = All<ListBox>(form).Single();
 
-            context.Text = "модуль";
+            context.FilterText = "модуль";
             Assert.Equal(new[] { "Общий модуль", "Модуль объекта" }, list.Items.Cast<object>().Select(i => i.ToString()));
             list.SelectedIndex = 1;
             PressEnter(form);
