@@ -316,10 +316,10 @@ namespace TurboConf.HostApplication
         {
             // Starts this window in the layout the editor had when the window was created.
             User32.PostMessage(Handle, (uint) User32.WindowsMessages.WM_INPUTLANGCHANGEREQUEST, IntPtr.Zero, _1cKeyboardLayout);
-            HostApplicationForm.MessageReceived += OnApplicationFormOnMessageReceived;
+            HostApplicationForm.MessageReceived += HostApplicationForm_MessageReceived;
         }
 
-        private void OnApplicationFormOnMessageReceived(object o, OutputEventArgs args)
+        private void HostApplicationForm_MessageReceived(object o, OutputEventArgs args)
         {
             // Messages may arrive off the UI thread; they are marshalled only once a handle
             // exists, because BeginInvoke needs one.
@@ -497,7 +497,7 @@ namespace TurboConf.HostApplication
     {
         // The event is static on HostApplicationForm; without unsubscribing it would keep this
         // form alive and keep adding to its closed list.
-        HostApplicationForm.MessageReceived-= OnApplicationFormOnMessageReceived;
+        HostApplicationForm.MessageReceived-= HostApplicationForm_MessageReceived;
     }
 
     private void toolStripMenuItemClear_Click(object sender, EventArgs e)
